@@ -1,0 +1,74 @@
+using UnityEngine;
+using TMPro;
+public class BuildManager : MonoBehaviour
+{
+    public static BuildManager instance;
+    public TextMeshProUGUI text;
+
+    public int pylonInventory = 5;
+
+    int maxPylonInventory = 5;
+    public int scrapToBuildPylon = 10;
+    int scrapAmt = 0;
+
+    void Awake()
+    {
+        // Runs before the instance check, so a second build manager still writes its own label
+        // before bailing out.
+        text.text = "Pylons Available: " + pylonInventory;
+        // Only the first build manager becomes the shared instance; later ones stay in the scene
+        // but are never reached through it.
+        if (instance != null)
+        {
+            Debug.Log("Error, more than one build manager in scene");
+            return;
+        }
+        instance = this;
+        
+
+    }
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        turretToBuild = standardTurretPrefab;
+    }
+
+    private void Update()
+    {
+        text.text = "Pylons Available: " + pylonInventory;
+    }
+
+    public GameObject standardTurretPrefab;
+
+    GameObject turretToBuild;
+    public GameObject getTurretToBuild()
+    {
+        // Stock is the only gate: a turret is handed out whenever pylons remain, whatever the
+        // scrap total.
+        if (pylonInventory > 0)
+        {
+            pylonInventory--;
+            // Scrap can go negative here, since building never checks it.
+            scrapAmt -= scrapToBuildPylon;
+            return turretToBuild;
+        }
+        
+        return null;
+    }
+
+    public void CollectPickup(int scrap)
+    {
+
+        // Example with 10 scrap per pylon: 23 scrap gives a remainder of 3, which is within the
+        // cap of 5, so the pickup counts.
+        if (scrapAmt % scrapToBuildPylon <= (maxPylonInventory))
+        {
+            scrapAmt += scrap;
+            
+            // With 10 per pylon, a pickup of 2 scrap adds 10 % 2 = 0 pylons and a pickup of 3 adds
+            // 1. A pickup of 0 scrap throws a divide-by-zero.
+            pylonInventory += scrapToBuildPylon % scrap;
+        }
+    }
+}
