@@ -40,6 +40,8 @@ public class GameController : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             // Escape goes back to the first scene in the build order.
+            // Time scale carries over between scenes, so it is restored first, as in loadScene.
+            Time.timeScale = 1f;
             SceneManager.LoadScene(0);
         }
     }
