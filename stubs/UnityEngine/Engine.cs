@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float Step = 0.02f;
+        const float Step = 0.02f;
         public static (string name, Action build)[] scenes;
         public static string scene;
         public static readonly List<GameObject> objects = new List<GameObject>();
