@@ -51,7 +51,7 @@ namespace UnityEngine
         {
             Time.deltaTime = Step * Time.timeScale;
             clock += Time.deltaTime;
-            var live = objects.Where(o => o.active).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
+            var live = objects.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
             foreach (var script in live.Where(s => !s.started))
             {
                 script.started = true;
@@ -74,7 +74,7 @@ namespace UnityEngine
                 Send(pointed, "OnMouseEnter");
                 entered = pointed;
             }
-            if (clicked && pointed != null && pointed.active)
+            if (clicked && pointed != null && pointed.activeSelf)
             {
                 var button = pointed.GetComponent<UI.Button>();
                 if (button != null)
@@ -119,7 +119,7 @@ namespace UnityEngine
 
         internal static void Wake(GameObject o)
         {
-            if (o.active)
+            if (o.activeSelf)
             {
                 o.GetComponents<MonoBehaviour>().ToList().ForEach(s => Call(s, "Awake"));
             }
@@ -127,7 +127,7 @@ namespace UnityEngine
 
         static void Triggers()
         {
-            var colliders = objects.Where(o => o.active).SelectMany(o => o.GetComponents<Collider2D>()).ToList();
+            var colliders = objects.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<Collider2D>()).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {

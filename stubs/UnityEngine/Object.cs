@@ -53,7 +53,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public readonly Transform transform;
         internal readonly List<Component> components = new List<Component>();
-        internal bool active = true;
 
         public GameObject(string name)
         {
@@ -62,9 +61,9 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public bool activeSelf => active;
+        public bool activeSelf { get; private set; } = true;
 
-        public void SetActive(bool value) => active = value;
+        public void SetActive(bool value) => activeSelf = value;
 
         public T AddComponent<T>() where T : Component, new()
         {
@@ -79,7 +78,7 @@ namespace UnityEngine
 
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(o => o.active && o.tag == tag).ToArray();
+        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(o => o.activeSelf && o.tag == tag).ToArray();
     }
 
     public class Component : Object
