@@ -60,15 +60,14 @@ public class BuildManager : MonoBehaviour
     public void CollectPickup(int scrap)
     {
 
-        // Example with 10 scrap per pylon: 23 scrap gives a remainder of 3, which is within the
-        // cap of 5, so the pickup counts.
-        if (scrapAmt % scrapToBuildPylon <= (maxPylonInventory))
+        // A pickup only counts while the stock is below its cap of 5.
+        if (pylonInventory < maxPylonInventory)
         {
             scrapAmt += scrap;
             
-            // With 10 per pylon, a pickup of 2 scrap adds 10 % 2 = 0 pylons and a pickup of 3 adds
-            // 1. A pickup of 0 scrap throws a divide-by-zero.
-            pylonInventory += scrapToBuildPylon % scrap;
+            // Building takes 10 scrap off as well, so a pylon comes back each time the scrap passes
+            // a multiple of 10: after one build, 10 scrap gives 1 pylon and 23 gives 2.
+            pylonInventory += Mathf.FloorToInt((float)scrapAmt / scrapToBuildPylon) - Mathf.FloorToInt((float)(scrapAmt - scrap) / scrapToBuildPylon);
         }
     }
 }

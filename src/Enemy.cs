@@ -25,6 +25,8 @@ public class Enemy : Entity
 
     bool hasDamaged = false;
 
+    bool isDead = false;
+
     void Awake()
     {
         // Needs an object tagged "GM" that has a GameController, or the kill and generator calls
@@ -41,16 +43,17 @@ public class Enemy : Entity
         // The bar shows health as a fraction of the fixed start value, so 70 health fills it to
         // 0.7.
         HealthBar.fillAmount = health / startHealth;
-        if (health <= 0)
+        // Two lethal hits in one frame must not kill it twice before it is destroyed.
+        if (health <= 0 && !isDead)
         {
+            isDead = true;
             Die();
         }
     }
     void Die()
     {
-        // The int overload excludes the upper bound, so the last audio source is never picked.
-        // With only one source, index 0 is always used.
-        int rand = Random.Range(0,_as.Length-1);
+        // The int overload excludes the upper bound, so any of the audio sources can be picked.
+        int rand = Random.Range(0,_as.Length);
         DropPickUp();
         gc.deadEnemy(_as[rand]);
         Destroy(gameObject);

@@ -42,8 +42,8 @@ public class Player : Entity
         }
         t.Heal(repairAmt);
         t.UpdateHealth();
-        // The upper bound is exclusive, so the last audio source never plays.
-        int rand = Random.Range(0,_as.Length-1);
+        // The upper bound is exclusive, so any of the audio sources can play.
+        int rand = Random.Range(0,_as.Length);
         _as[rand].Play();
     }
 

@@ -211,12 +211,26 @@ public class GameTests
     {
         Load(2);
         var prefab = Get<WaveSpawner>("WaveSpawner").EnemyPrefab.GetComponent<Enemy>().pickup;
+        var buildManager = Get<BuildManager>("GM");
+        GameObject Touch(float timeActive)
+        {
+            var touched = UnityEngine.Object.Instantiate(prefab, Engine.Find("Player").transform.position, default);
+            touched.GetComponent<Pickup>().timeActive = timeActive;
+            Engine.Frame();
+            return touched;
+        }
+        Assert.True(Touch(6) == null);
+        Assert.Equal(5, buildManager.pylonInventory);
+        Click("Node2");
+        Assert.True(Touch(0.8f) == null);
+        for (int i = 0; i < 3; i++)
+        {
+            Touch(6);
+        }
+        Assert.Equal(4, buildManager.pylonInventory);
+        Touch(6);
+        Assert.Equal(5, buildManager.pylonInventory);
         var untouched = UnityEngine.Object.Instantiate(prefab, new Vector3(5, 5, 0), default);
-        var touched = UnityEngine.Object.Instantiate(prefab, Engine.Find("Player").transform.position, default);
-        touched.GetComponent<Pickup>().timeActive = 6;
-        Engine.Frame();
-        Assert.True(touched == null);
-        Assert.Equal(5 + 10 % 3, Get<BuildManager>("GM").pylonInventory);
         Engine.Wait(4.9f);
         Assert.False(untouched == null);
         Engine.Wait(0.2f);

@@ -100,6 +100,8 @@ namespace UnityEngine
         public static float Round(float f) => MathF.Round(f);
 
         public static int RoundToInt(float f) => (int)MathF.Round(f);
+
+        public static int FloorToInt(float f) => (int)MathF.Floor(f);
     }
 
     public static class Random
