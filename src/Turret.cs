@@ -35,12 +35,12 @@ public class Turret : Entity
     void UpdateTarget()
     {
         
-        GameObject[] enemy = GameObject.FindGameObjectsWithTag(enemyTag) ;
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag(enemyTag) ;
         float dist = Mathf.Infinity;
 
         
         GameObject nearestEnemy = null;
-        foreach(GameObject enm in enemy)
+        foreach(GameObject enm in enemies)
         {
             // Picks the nearest enemy first, then applies range, so with none in range there is no
             // target.
@@ -93,9 +93,8 @@ public class Turret : Entity
         // Health doubles as charge: with 100 and 20 per shot, five shots are possible. A failed
         // charge check still resets the cooldown.
         if (health >= chargePerShot) {
-            GameObject bulletGO = (GameObject)Instantiate(bulletPrefab, transform.position, transform.rotation);
+            GameObject bulletGO = Instantiate(bulletPrefab, transform.position, transform.rotation);
             Bullet bullet = bulletGO.GetComponent<Bullet>();
-            Vector3 dir = target.position - transform.position;
             if (bullet != null)
             {
                 bullet.Seek(target);
